@@ -1,0 +1,59 @@
+using System.IO;
+
+/// <summary>
+/// Directory copy helpers, with extension methods on DirectoryInfo.
+/// </summary>
+public static class DirectoryEX
+{
+    public static void CopyTo(this DirectoryInfo di, string destFolderName)
+    {
+        Copy(di.FullName, destFolderName, false);
+    }
+
+    public static void CopyTo(this DirectoryInfo di, string destFolderName, bool overwrite)
+    {
+        Copy(di.FullName, destFolderName, overwrite);
+    }
+
+    public static void Copy(string sourceFolderName, string destFolderName)
+    {
+        Copy(sourceFolderName, destFolderName, false);
+    }
+
+    /// <summary>
+    /// 复制目录下的所有内容到新的目录
+    /// </summary>
+    /// <param name="sourceDirPath">源目录</param>
+    /// <param name="saveDirPath">复制后的目录</param>
+    public static void Copy(string sourceDirPath, string saveDirPath, bool overwrite)
+    {
+        // Creates the destination, including any missing parent folders.
+        if (!Directory.Exists(saveDirPath))
+        {
+            Directory.CreateDirectory(saveDirPath);
+        }
+
+        string[] files = Directory.GetFiles(sourceDirPath);
+        foreach (string file in files)
+        {
+            string pFilePath = saveDirPath + "/" + Path.GetFileName(file);
+            // Files already at the destination are skipped before File.Copy, so an existing file
+            // is never replaced, whatever overwrite says.
+            if (File.Exists(pFilePath))
+            {
+                continue;
+            }
+
+            File.Copy(file, pFilePath, overwrite);
+        }
+
+        //获取所有文件夹
+        string[] folders = Directory.GetDirectories(sourceDirPath);
+        foreach (string folder in folders)
+        {
+            // Recursion uses the two-argument overload, so overwrite is false below the top
+            // folder.
+            Copy(folder, saveDirPath + "/" + Path.GetFileName(folder));
+        }
+    }
+}
