@@ -66,7 +66,7 @@ public class Commit : MonoBehaviour
         #region 这个是广告位开关判断 TJ才有的
         // The panel shows only when the ad location is open and the player has not reviewed; the
         // analytics event is sent either way.
-        if (TJSDKBase.Instance.GetAdLocState() == TJAndroid.Ads.AdLocation.AdLocState.Open)
+        if (TJSDKBase.Instance.GetAdLocState() == BelviNia.TJAndroid.Ads.AdLocation.AdLocState.Open)
         {
             if (!HasCommit)
             {

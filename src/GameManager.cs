@@ -85,6 +85,7 @@ public class GameManager : MonoBehaviour
         Application.targetFrameRate = 60;
         // 初始化设置文件
         DataManager.Init();
+        GUI_FPS.SetActive(DataManager.mGameSettings.ShowFPS);
         // 初始化本地化设置
         LanguageManager.Init();
 

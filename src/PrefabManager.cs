@@ -19,6 +19,7 @@ public class PrefabManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        Init();
     }
 
     /// <summary>

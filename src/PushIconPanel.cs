@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using BelviNia.TJAndroid.TJMiniAd;
-using BelviNia.TJAndroid.DataEye;
 using BelviNia.TJAndroid.Ads;
 
 

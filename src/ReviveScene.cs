@@ -24,6 +24,7 @@ public class ReviveScene : SceneCtrl {
         ReadTime = 9.9f;
         NoObj.transform.DOKill();
         NoObj.transform.localScale = Vector3.zero;
+        SetReviveState();
     }
 
     void Update()
@@ -151,4 +152,15 @@ public class ReviveScene : SceneCtrl {
         }
 
     }
+}
+
+/// <summary>
+/// 复活方式
+/// </summary>
+public enum ReviveState
+{
+    Gold,
+    Language,
+    Revive,
+    Ads
 }

@@ -23,6 +23,8 @@ public class SoundManager : MonoBehaviour
     private void Awake()
     {
         Instance = this;
+        AS = gameObject.AddComponent<AudioSource>();
+        hitAS = gameObject.AddComponent<AudioSource>();
         Init();
     }
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BelviNia.Framework;
-using BelviNia.Sound;
 using DG.Tweening;
 using BelviNia.TJIOS;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using LitJson;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace BelviNia
 {

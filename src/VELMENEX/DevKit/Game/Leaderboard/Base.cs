@@ -74,4 +74,15 @@ namespace VELMENEX.DevKit.Game.Leaderboard
     {
         public abstract void ShowLeaderboard(Param param);
     }
+
+    public class Param
+    {
+        public Data data;
+        public CallbackInfo cbi = new CallbackInfo();
+    }
+
+    public class Data : DataBase.Leaderboard.Data
+    {
+        public string id;
+    }
 }
