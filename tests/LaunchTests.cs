@@ -21,6 +21,7 @@ public class LaunchTests
         var music = AudioManager.Instance.GetComponent<AudioSource>();
         Assert.True(music.isPlaying && music.loop && music.clip == AudioManager.Instance.AudioCp[0]);
         Assert.Contains("Build = 1", log);
+        Assert.Empty(Object.FindObjectsOfType<VELMENEX.DevKit.BuildVersion.Info>());
         Assert.DoesNotContain("Exception", log);
     }
 }

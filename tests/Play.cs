@@ -18,9 +18,18 @@ static class Play
     static Dictionary<FieldInfo, object> statics;
 
     /// <summary>
-    /// A launch; clearPrefs false keeps what earlier launches saved.
+    /// Points the remote switches at this machine.
     /// </summary>
-    public static void Launch(bool clearPrefs = true)
+    class RedSystem : BelviNia.RedSystemController
+    {
+        public static void PointAt(string url) { MainUrl = url; }
+    }
+
+    /// <summary>
+    /// A launch; clearPrefs false keeps what earlier launches saved. The remote switches ask the
+    /// given server, else a closed port on this machine.
+    /// </summary>
+    public static void Launch(bool clearPrefs = true, string redSystemUrl = "http://127.0.0.1:1/?appId={0}&appVersion={1}")
     {
         Engine.Reset();
         if (clearPrefs)
@@ -35,6 +44,7 @@ static class Play
             (pair.Value as IList)?.Clear();
             (pair.Value as IDictionary)?.Clear();
         }
+        RedSystem.PointAt(redSystemUrl);
         TJSDKBase.Instance.paid = false;
         TJSDKBase.Instance.videoWatched = true;
         UnityEngine.Random.InitState(1);
