@@ -112,6 +112,8 @@ public class ScreenTests
         Assert.True(hit.isPlaying);
         Assert.Equal(0.7f, hit.volume, 4);
         Assert.Equal(1.5f, hit.pitch);
+        SoundManager.Play("click");
+        Assert.Contains(SoundManager.Instance.GetComponents<AudioSource>(), s => s.clip == null && s.isPlaying && s.volume == 0.7f);
 
         SoundManager.PlayBGM();
         var bgm = SoundManager.Instance.GetComponents<AudioSource>().Last();
