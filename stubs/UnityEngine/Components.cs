@@ -76,7 +76,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Behaviour
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 
@@ -128,13 +127,12 @@ namespace UnityEngine
     public enum RigidbodyType2D
     {
         Dynamic,
-        Kinematic,
         Static
     }
 
     /// <summary>
-    /// Engine.Step moves a body that is not Static by its velocity, adds gravity times gravityScale
-    /// to a Dynamic one and turns it by angularVelocity (degrees a second).
+    /// Engine.Step moves a body that is not Static by its velocity after adding gravity times
+    /// gravityScale, and turns it by angularVelocity (degrees a second).
     /// </summary>
     public class Rigidbody2D : Component
     {

@@ -54,8 +54,7 @@ namespace UnityEngine
             {
                 if (rb.bodyType == RigidbodyType2D.Static)
                     continue;
-                if (rb.bodyType == RigidbodyType2D.Dynamic)
-                    rb.velocity += gravity * (rb.gravityScale * Time.deltaTime);
+                rb.velocity += gravity * (rb.gravityScale * Time.deltaTime);
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
                 rb.transform.localEulerAngles += new Vector3(0, 0, rb.angularVelocity * Time.deltaTime);
             }
@@ -256,13 +255,11 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float time { get { return (float)now; } }
         public static float unscaledTime { get { return (float)now; } }
     }
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 

@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public override bool Equals(object o) { return o is Vector2 v && this == v; }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-        public override string ToString() { return string.Format("({0:F2}, {1:F2})", x, y); }
     }
 
     /// <summary>
@@ -79,8 +78,6 @@ namespace UnityEngine
             float dot = (from.x * to.x + from.y * to.y + from.z * to.z) / d;
             return (float)(Math.Acos(Math.Clamp(dot, -1f, 1f)) * 180 / Math.PI);
         }
-
-        public override string ToString() { return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
     /// <summary>
