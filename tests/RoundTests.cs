@@ -23,9 +23,14 @@ public class RoundTests
         Engine.Run(1.6f);
     }
 
+    /// <summary>
+    /// The way of reviving that the screen rolled.
+    /// </summary>
+    static readonly FieldInfo Way = typeof(ReviveScene).GetField("reviveState", BindingFlags.NonPublic | BindingFlags.Instance);
+
     static void SetWay(ReviveState way)
     {
-        typeof(ReviveScene).GetField("reviveState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Revive(), way);
+        Way.SetValue(Revive(), way);
     }
 
     [Fact]
@@ -209,7 +214,7 @@ public class RoundTests
     public void TheRollSetsTheImageOfItsWay()
     {
         LoseAtStageOne();
-        var way = (ReviveState)typeof(ReviveScene).GetField("reviveState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Revive());
+        var way = (ReviveState)Way.GetValue(Revive());
         string[] images = { "revive/2", "revive/1", "revive/3", "revive/0" };
         Assert.Equal(images[(int)way], Revive().ReviveImage.sprite.name);
     }

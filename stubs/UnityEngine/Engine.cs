@@ -229,10 +229,7 @@ namespace UnityEngine
             var go = (GameObject)o;
             if (go.activeInHierarchy)
                 Propagate(go, false);
-            if (go.transform.parent != null)
-                go.transform.parent.children.Remove(go.transform);
-            else
-                roots.Remove(go);
+            go.transform.Detach();
             MarkDestroyed(go);
         }
 
