@@ -162,9 +162,7 @@ public class AudioManager : MonoBehaviour {
             if (!item.isPlaying)
             {
                 item.clip = _ac;
-                // A reused source plays at 1 when sound is on and ignores _volume; only a new
-                // source takes _volume.
-                item.volume = SoundSwitch?1:0;
+                item.volume = SoundSwitch ? _volume : 0;
                 item.loop = _loop;
                 item.Play();
                 return;

@@ -37,9 +37,8 @@ public static class DirectoryEX
         foreach (string file in files)
         {
             string pFilePath = saveDirPath + "/" + Path.GetFileName(file);
-            // Files already at the destination are skipped before File.Copy, so an existing file
-            // is never replaced, whatever overwrite says.
-            if (File.Exists(pFilePath))
+            // Without overwrite, files already at the destination are kept.
+            if (!overwrite && File.Exists(pFilePath))
             {
                 continue;
             }
@@ -51,9 +50,7 @@ public static class DirectoryEX
         string[] folders = Directory.GetDirectories(sourceDirPath);
         foreach (string folder in folders)
         {
-            // Recursion uses the two-argument overload, so overwrite is false below the top
-            // folder.
-            Copy(folder, saveDirPath + "/" + Path.GetFileName(folder));
+            Copy(folder, saveDirPath + "/" + Path.GetFileName(folder), overwrite);
         }
     }
 }

@@ -22,6 +22,7 @@ public class ReviveScene : SceneCtrl {
     void OnEnable()
     {
         ReadTime = 9.9f;
+        HasWatchAd = false;
         NoObj.transform.DOKill();
         NoObj.transform.localScale = Vector3.zero;
         SetReviveState();

@@ -64,22 +64,26 @@ public class LibraryTests
     }
 
     [Fact]
-    public void DirectoryCopyNeverOverwrites()
+    public void DirectoryCopyKeepsOrReplacesPerOverwrite()
     {
         string root = Path.Combine(Path.GetTempPath(), "direx-" + Guid.NewGuid().ToString("N"));
         string from = Path.Combine(root, "from"), to = Path.Combine(root, "to");
         Directory.CreateDirectory(Path.Combine(from, "sub"));
         File.WriteAllText(Path.Combine(from, "a.txt"), "new");
-        File.WriteAllText(Path.Combine(from, "sub", "b.txt"), "b");
-        Directory.CreateDirectory(to);
+        File.WriteAllText(Path.Combine(from, "sub", "b.txt"), "new b");
+        Directory.CreateDirectory(Path.Combine(to, "sub"));
         File.WriteAllText(Path.Combine(to, "a.txt"), "old");
+        File.WriteAllText(Path.Combine(to, "sub", "b.txt"), "old b");
         try
         {
-            new DirectoryInfo(from).CopyTo(to, true);
+            new DirectoryInfo(from).CopyTo(to);
             Assert.Equal("old", File.ReadAllText(Path.Combine(to, "a.txt")));
-            Assert.Equal("b", File.ReadAllText(Path.Combine(to, "sub", "b.txt")));
+            Assert.Equal("old b", File.ReadAllText(Path.Combine(to, "sub", "b.txt")));
+            new DirectoryInfo(from).CopyTo(to, true);
+            Assert.Equal("new", File.ReadAllText(Path.Combine(to, "a.txt")));
+            Assert.Equal("new b", File.ReadAllText(Path.Combine(to, "sub", "b.txt")));
             DirectoryEX.Copy(from, Path.Combine(root, "fresh", "deep"));
-            Assert.Equal("new", File.ReadAllText(Path.Combine(root, "fresh", "deep", "a.txt")));
+            Assert.Equal("new b", File.ReadAllText(Path.Combine(root, "fresh", "deep", "sub", "b.txt")));
         }
         finally
         {

@@ -263,7 +263,18 @@ public class RoundTests
         Assert.Equal(Title, SceneManager.CurrentScene);
         Assert.Equal(0, GameCtrl.StageNum);
 
+        // A Continue in an earlier round does not keep a later revive screen from timing out.
         LoseAtStageOne();
+        SetWay(ReviveState.Revive);
+        Revive().Continue();
+        Engine.Run(5);
+        Play.HitBalloon();
+        Engine.Run(2);
+        Play.StartRound();
+        Engine.Run(10);
+        Play.HitBalloon();
+        Engine.Run(1.6f);
+        Assert.Equal(SceneManager.SceneName.Revive, SceneManager.CurrentScene);
         Engine.Run(10.5f);
         Assert.Equal(Title, SceneManager.CurrentScene);
         Assert.False(Revive().gameObject.activeSelf);

@@ -96,6 +96,8 @@ public class ScreenTests
         AudioManager.SoundSwitch = true;
         AudioManager.Stop(1);
         AudioManager.PlaySound(AudioManager.Instance.AudioCp[1], 0.3f);
+        Assert.Equal(sources + 2, AudioManager.Instance.GetComponents<AudioSource>().Length);
+        Assert.Contains(AudioManager.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.volume == 0.3f);
         Engine.Run(0.6f);
         Assert.False(AudioManager.IsPlaying);
     }
