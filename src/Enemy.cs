@@ -89,7 +89,7 @@ public class Enemy : MonoBehaviour
                 RB2D.gravityScale *= 0.95f;
                 RB2D.velocity *= 0.95f;
                 RB2D.angularVelocity *= 0.95f;
-            });
+            }).SetLink(gameObject);
         }
     }
 

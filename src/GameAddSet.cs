@@ -31,6 +31,7 @@ public class GameAddSet : MonoBehaviour
         // SetUpdate(true) runs the fade on unscaled time, so the tip still animates while
         // Time.timeScale is 0.
         cg.DOFade(1, 0.2f).SetUpdate(true).SetEase(Ease.Linear);
+        StopCoroutine("CloseRevive");
         StartCoroutine("CloseRevive");
     }
 
@@ -40,8 +41,8 @@ public class GameAddSet : MonoBehaviour
     /// <returns></returns>
     IEnumerator CloseRevive()
     {
-        // Realtime wait keeps the 1.5 s hold working when the game is paused; earlier CloseRevive
-        // coroutines are not stopped, so a second call can be hidden by the first one's timer.
+        // Realtime wait keeps the 1.5 s hold working when the game is paused; ShowReviveInfo stops
+        // an earlier CloseRevive, so each message gets its full 1.5 s.
         yield return new WaitForSecondsRealtime(1.5f);
         var reviveCg = tips.gameObject.GetComponent<CanvasGroup>();
         reviveCg.DOFade(0, 0.2f).SetUpdate(true).SetEase(Ease.Linear).OnComplete(()=> 

@@ -30,7 +30,8 @@ public class LanguageCtrl : MonoBehaviour
     
     private void Check()
     {
-        if (ID == -1)
+        // With localization off there is no table, so the text is also left as authored.
+        if (ID == -1 || LanguageManager.Array == null)
             return;
         // Column is the language index: column 0 Chinese, column 1 English.
         ShowText.text = LanguageManager.Array[ID][LanguageManager.LanguageID];

@@ -111,6 +111,8 @@ public class ReviveScene : SceneCtrl {
                 }
                 else
                 {
+                    // No ad was watched, so the countdown can still end the revive.
+                    HasWatchAd = false;
                     TJSDKBase.Instance.toastText("暂无广告，请稍后尝试");
                 }
             });

@@ -117,7 +117,7 @@ public class SoundManager : MonoBehaviour
     {
         if (BGMAS!=null)
         {
-            if (SoundState && SoundValue > 0)
+            if (SoundState && MusicState && SoundValue > 0)
             {
                 // Music runs at 80% of the sound level, e.g. SoundValue 5 gives 0.4.
                 BGMAS.volume = ((float)SoundValue / 10) * 0.8f;

@@ -20,6 +20,11 @@ public class UIBalloonSkin : MonoBehaviour
         CheckSkin();
     }
 
+    void OnDestroy()
+    {
+        Check -= CheckSkin;
+    }
+
     void Update()
     {
         // Scale is 1.3^-|x|: 1 at the centre and about 0.77 at x = ±1.

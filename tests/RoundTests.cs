@@ -243,7 +243,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void WithNoAdTheReviveScreenStays()
+    public void WithNoAdTheReviveScreenStaysUntilItTimesOut()
     {
         LoseAtStageOne();
         SetWay(ReviveState.Ads);
@@ -252,6 +252,8 @@ public class RoundTests
         Assert.Contains("暂无广告", log);
         Assert.Equal(SceneManager.SceneName.Revive, SceneManager.CurrentScene);
         Assert.False(GameCtrl.Bo_GameStart);
+        Engine.Run(10.5f);
+        Assert.Equal(Title, SceneManager.CurrentScene);
     }
 
     [Fact]

@@ -128,6 +128,8 @@ public class ScreenTests
         SoundManager.Play(string.Empty);
         Assert.False(hit.isPlaying);
         SoundManager.SoundState = true;
+        SoundManager.MusicState = false;
+        Assert.Equal(0, bgm.volume);
         SoundManager.CloseBGM();
         Assert.False(bgm);
     }
@@ -203,6 +205,14 @@ public class ScreenTests
         var tagged = canvas.GetComponentsInChildren<LanguageCtrl>(true);
         Assert.Contains(tagged, c => c.name == "StartBtn" && c.ID == 0);
         Assert.DoesNotContain(tagged, c => c.GetComponent<ShowGameData>() != null || c.name == "Price");
+
+        // With localization off the table is never loaded; a tagged text keeps its words.
+        DataManager.mGameSettings.Localization = false;
+        LanguageManager.Array = null;
+        LanguageManager.Init();
+        var start = tagged.First(c => c.name == "StartBtn");
+        start.enabled = false;
+        Assert.DoesNotContain("Exception", Play.Log(() => start.enabled = true));
     }
 
     [Fact]

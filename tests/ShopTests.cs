@@ -57,6 +57,11 @@ public class ShopTests
         Engine.Run(0.3f);
         Assert.Equal(Title, SceneManager.CurrentScene);
         Assert.False(shop.gameObject.activeSelf);
+
+        var item = shop.GetComponentsInChildren<UIBalloonSkin>(true)[3];
+        Object.Destroy(item.gameObject);
+        Engine.Step();
+        Assert.DoesNotContain(UIBalloonSkin.Check.GetInvocationList(), d => ReferenceEquals(d.Target, item));
     }
 
     [Fact]

@@ -31,6 +31,7 @@ namespace DG.Tweening
     public class Tween
     {
         internal object target;
+        internal GameObject link;
         internal float duration, delay, waited, elapsed;
         internal int loops = 1;
         internal LoopType loopType;
@@ -107,6 +108,9 @@ namespace DG.Tweening
             {
                 foreach (var t in tweens.ToList())
                 {
+                    // A tween linked to a destroyed object is killed with it.
+                    if (!ReferenceEquals(t.link, null) && !t.link)
+                        t.killed = true;
                     if (t.killed)
                         continue;
                     try
@@ -169,6 +173,7 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.unscaled = isIndependentUpdate; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { t.link = gameObject; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }

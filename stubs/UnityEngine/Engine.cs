@@ -221,7 +221,11 @@ namespace UnityEngine
             if (o is Component c)
             {
                 if (c is MonoBehaviour m)
+                {
                     m.Sleep();
+                    if (m.awoken)
+                        m.Send("OnDestroy");
+                }
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
@@ -237,7 +241,11 @@ namespace UnityEngine
         {
             go.destroyed = true;
             foreach (var c in go.components)
+            {
                 c.destroyed = true;
+                if (c is MonoBehaviour m && m.awoken)
+                    m.Send("OnDestroy");
+            }
             foreach (var child in go.transform.children)
                 MarkDestroyed(child.gameObject);
         }
