@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// Extension methods that replace one component of a Unity struct property. These properties return
 /// copies, so a field cannot be set in place.
 /// </summary>
-public static class DateSetting
+public static class PropertySetting
 {
 	#region Transform
     #region Position
