@@ -16,7 +16,7 @@ public class DataManager
         
         // Loads the GameSettings asset by name from a Resources folder; mGameSettings is null if
         // no asset with that name is found.
-        mGameSettings = Resources.Load<GameSettings>(name) as GameSettings;
+        mGameSettings = Resources.Load<GameSettings>(name);
 
     } 
 }

@@ -16,7 +16,6 @@ public class MyFunction
     {
         // z is dropped so the angle is measured in the XY plane only.
         direction.z = 0;
-        float _angle = Vector3.Angle(direction, Vector3.right);
         // y equal to 0 counts as positive, so straight left gives 180, never -180.
         if (direction.y >= 0)
             return Vector3.Angle(direction, Vector3.right);
@@ -29,7 +28,6 @@ public class MyFunction
     public static float Angle360(Vector3 direction)
     {
         direction.z = 0;
-        float _angle = Vector3.Angle(direction, Vector3.right);
         if (direction.y >= 0)
             return Vector3.Angle(direction, Vector3.right);
         else
@@ -83,8 +81,6 @@ public class MyFunction
         action();
         _sw.Stop();
 
-        TimeSpan _ts2 = _sw.Elapsed;
-        double _timeSpan = _ts2.TotalMilliseconds;
-        Debug.Log(_timeSpan);
+        Debug.Log(_sw.Elapsed.TotalMilliseconds);
     }
 }

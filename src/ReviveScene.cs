@@ -128,7 +128,7 @@ public class ReviveScene : SceneCtrl {
                     break;
                 case ReviveState.Language://显示提示内容
                     int rnum = Random.Range(0, infoStrings.Length);
-                    GameAddSet.instance.ShowReviveInfo(infoStrings[rnum].ToString());
+                    GameAddSet.instance.ShowReviveInfo(infoStrings[rnum]);
                     break;
                 case ReviveState.Revive:
                     break;
